@@ -1,0 +1,21 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// Each job runs on the example's scene through the stand-in's frame step, with the frame's keys and axes as input.
+public class JobTests
+{
+    readonly Scene scene = new Scene();
+
+    [Fact]
+    public void WalkMovesAlongTheFacingAtWalkSpeed()
+    {
+        scene.Run("10 Vertical=1");
+        Assert.Equal(5, scene.body.velocity.z, 3);
+        Assert.Equal(0, scene.body.velocity.x, 3);
+        var before = scene.player.transform.position.z;
+        scene.Run("10 Vertical=1");
+        Assert.Equal(1, scene.player.transform.position.z - before, 2);
+    }
+}
