@@ -36,7 +36,7 @@ public class Leaning : MonoBehaviour
             Leanleft();
         }
 
-        if(Input.GetKey(KeyCode.E))
+        else if(Input.GetKey(KeyCode.E))
         {
             LeanRight();
         }
@@ -46,7 +46,7 @@ public class Leaning : MonoBehaviour
 
     void Leanleft()
     {
-        if(rbJ.isGrounded = true)
+        if(rbJ.isGrounded == true)
         {
             targetLean = leanAngle;
         }
@@ -54,7 +54,7 @@ public class Leaning : MonoBehaviour
 
     void LeanRight()
     {
-        if (rbJ.isGrounded = true)
+        if (rbJ.isGrounded == true)
         {
             targetLean = -leanAngle;
         }
@@ -62,7 +62,7 @@ public class Leaning : MonoBehaviour
 
     void StopLean()
     {
-        if (rbJ.isGrounded = dash.isDashing)
+        if (rbJ.isGrounded || dash.isDashing)
         {
             targetLean = noLeaning;
         }

@@ -18,4 +18,18 @@ public class JobTests
         scene.Run("10 Vertical=1");
         Assert.Equal(1, scene.player.transform.position.z - before, 2);
     }
+
+    [Fact]
+    public void LeanRollsTheViewWhileQOrEIsHeldAndComesBackUpright()
+    {
+        scene.Run("25 Q");
+        Assert.Equal(15, scene.Lean(), 1);
+        scene.Run("25");
+        Assert.Equal(0, scene.Lean(), 1);
+        Assert.True(scene.jumping.isGrounded);
+        scene.Run("25 E");
+        Assert.Equal(-15, scene.Lean(), 1);
+        scene.Run("25");
+        Assert.Equal(0, scene.Lean(), 1);
+    }
 }
