@@ -9,7 +9,7 @@ public class LookAtPlayer : MonoBehaviour
     void Update()
     {
         // Y is kept at this object's own height so it turns only around the vertical axis.
-        var lookPos = new Vector3(-player.position.x, transform.position.y, -player.position.z);
+        var lookPos = new Vector3(player.position.x, transform.position.y, player.position.z);
         transform.LookAt(lookPos);
     }
 }

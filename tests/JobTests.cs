@@ -32,4 +32,17 @@ public class JobTests
         scene.Run("25");
         Assert.Equal(0, scene.Lean(), 1);
     }
+
+    [Fact]
+    public void SignTurnsLevelToFaceThePlayer()
+    {
+        foreach (var place in new[] { new Vector3(0, 1, 0), new Vector3(6, 1, 12) })
+        {
+            scene.player.transform.position = place;
+            scene.Run("1");
+            var toPlayer = place - scene.sign.transform.position;
+            Assert.Equal(Scene.Angle(toPlayer.x, toPlayer.z), scene.Yaw(scene.sign), 1);
+            Assert.Equal(0, scene.sign.transform.forward.y, 3);
+        }
+    }
 }
