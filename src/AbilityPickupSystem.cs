@@ -34,12 +34,11 @@ public class AbilityPickupSystem : MonoBehaviour
 				pickupText.SetBool("Pickup", true);
 				fadeOut.SetBool("Destroy", true);
 				StartCoroutine(DestroyTimer());
-				pickupText.SetBool("Pickup", false);
 			}
 
 			// Entering again after the dash is enabled shows the already-picked-up prompt for
 			// textScreenTime seconds.
-			if(dashAbility.enabled == true && canPickup == false)
+			else if(dashAbility.enabled == true && canPickup == false)
 			{
 				StartCoroutine(WaitTime());
 			}
@@ -69,6 +68,7 @@ public class AbilityPickupSystem : MonoBehaviour
 		// The delay lets the fade animation play before the pickup object is removed.
 		yield return new WaitForSecondsRealtime (textScreenTime);	//give a delay	
 
+		pickupText.SetBool("Pickup", false);
 		Destroy(gameObject);			//after the delay destroy the pickup.
 	}
 }

@@ -7,6 +7,9 @@ using Xunit;
 public class JobTests
 {
     readonly Scene scene = new Scene();
+    readonly StringWriter shown = new StringWriter();
+
+    public JobTests() => Console.SetOut(shown);
 
     [Fact]
     public void WalkMovesAlongTheFacingAtWalkSpeed()
@@ -44,5 +47,23 @@ public class JobTests
             Assert.Equal(Scene.Angle(toPlayer.x, toPlayer.z), scene.Yaw(scene.sign), 1);
             Assert.Equal(0, scene.sign.transform.forward.y, 3);
         }
+    }
+
+    [Fact]
+    public void PickupGrantsTheDashShowsItsPromptAndIsDestroyedLater()
+    {
+        scene.Run("60 Vertical=1");
+        Assert.True(scene.dash.enabled);
+        Assert.Contains("PickupPrompt: Pickup = True", shown.ToString());
+        Assert.DoesNotContain("Pickup = False", shown.ToString());
+        Assert.DoesNotContain("EnterExit = True", shown.ToString());
+        scene.Run("20 Vertical=-1");
+        scene.Run("15 Vertical=1");
+        Assert.Contains("AlreadyPickedUpPrompt: EnterExit = True", shown.ToString());
+        scene.Run("30");
+        Assert.True(scene.pickup);
+        scene.Run("5");
+        Assert.False(scene.pickup);
+        Assert.Contains("PickupPrompt: Pickup = False", shown.ToString());
     }
 }
