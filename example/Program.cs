@@ -8,7 +8,7 @@ using UnityEngine;
 
 public class Scene
 {
-    public GameObject player, camPos, rig, pivot, cam, pickup, sign, door, instructions;
+    public GameObject player, camPos, rig, pivot, cam, pickup, sign;
     public Rigidbody body;
     public RBMovement movement;
     public RB_Jumping jumping;
@@ -22,7 +22,7 @@ public class Scene
         var cantDash = Make("CantDashPrompt", null, 0, 0, 0).AddComponent<Animator>();
         var pickupText = Make("PickupPrompt", null, 0, 0, 0).AddComponent<Animator>();
         var cantPickup = Make("AlreadyPickedUpPrompt", null, 0, 0, 0).AddComponent<Animator>();
-        instructions = Make("DoorInstructions", null, 0, 0, 0);
+        var instructions = Make("DoorInstructions", null, 0, 0, 0);
         instructions.SetActive(false);
 
         player = Make("Player", null, 0, 1, 0, 1, 2, 1);
@@ -98,7 +98,7 @@ public class Scene
         lookAtPlayer.player = player.transform;
         lookAtPlayer.abilityText = sign.AddComponent<TextMeshPro>();
 
-        door = Make("Door", null, 0, 1.5f, 14, 2, 3, 2);
+        var door = Make("Door", null, 0, 1.5f, 14, 2, 3, 2);
         door.tag = "Door";
         door.AddComponent<Collider>().isTrigger = true;
         Make("DoorPanel", door, 0, 0, 0).AddComponent<Animator>();
@@ -124,7 +124,7 @@ public class Scene
             Engine.Step(keys, axes);
     }
 
-    public static float Angle(float y, float x) => MathF.Atan2(y, x) * 180 / MathF.PI;
+    public static float Angle(float y, float x) => Mathf.Degrees(y, x);
 
     public float Yaw(GameObject turned) => Angle(turned.transform.forward.x, turned.transform.forward.z);
 

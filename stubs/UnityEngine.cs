@@ -288,8 +288,9 @@ namespace UnityEngine
                     if (o < low || o > high) return false;
                     continue;
                 }
-                near = Math.Max(near, Math.Min((low - o) / d, (high - o) / d));
-                far = Math.Min(far, Math.Max((low - o) / d, (high - o) / d));
+                float toLow = (low - o) / d, toHigh = (high - o) / d;
+                near = Math.Max(near, Math.Min(toLow, toHigh));
+                far = Math.Min(far, Math.Max(toLow, toHigh));
             }
             return near > 0 && near <= far;
         }
