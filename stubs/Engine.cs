@@ -56,9 +56,9 @@ namespace UnityEngine
                 if (due.owner) Resume(due.owner, due.routine);
             }
 
-            Move();
-            var now = new HashSet<(Collider, Collider)>();
             var colliders = Live<Collider>();
+            Move(colliders);
+            var now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < colliders.Count; i++)
                 for (int j = i + 1; j < colliders.Count; j++)
                     if ((colliders[i].isTrigger || colliders[j].isTrigger) && Overlap(colliders[i], colliders[j], -1))
@@ -78,7 +78,7 @@ namespace UnityEngine
         }
 
         // Each body falls, moves by its velocity and comes to rest on a solid collider below it.
-        static void Move()
+        static void Move(List<Collider> colliders)
         {
             foreach (var body in Live<Rigidbody>())
             {
@@ -87,7 +87,7 @@ namespace UnityEngine
                 body.velocity.y -= 9.81f * Time.deltaTime;
                 body.transform.position += body.velocity * Time.deltaTime;
                 if (!box) continue;
-                foreach (var ground in Live<Collider>())
+                foreach (var ground in colliders)
                 {
                     float top = ground.center.y + ground.half.y, sunk = top - (box.center.y - box.half.y);
                     if (ground == box || ground.isTrigger || sunk <= 0 || bottomBefore < top - 1e-4f || !Overlap(box, ground, 1)) continue;
@@ -103,10 +103,9 @@ namespace UnityEngine
 
         static void Trigger((Collider, Collider) pair, string message)
         {
-            foreach (var script in pair.Item1.gameObject.components.OfType<MonoBehaviour>())
-                Send(script, message, pair.Item2);
-            foreach (var script in pair.Item2.gameObject.components.OfType<MonoBehaviour>())
-                Send(script, message, pair.Item1);
+            foreach (var (self, other) in new[] { pair, (pair.Item2, pair.Item1) })
+                foreach (var script in self.gameObject.components.OfType<MonoBehaviour>())
+                    Send(script, message, other);
         }
 
         static void Send(MonoBehaviour script, string message, params object[] args) =>
